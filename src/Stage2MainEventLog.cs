@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Stage2MainEventLog : MonoBehaviour {
+
+	public int deadCount;
+
+}
