@@ -1,5 +1,4 @@
-// Plays the engine's part for the end of one level: builds the objects that GameOverScript finds,
-// starts it, and has the ninja reach the level end.
+// Plays the engine's part for the end of one level.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -8,8 +7,7 @@ using UnityEngine.UI;
 
 public static class Level {
 
-	// The level's scene: scene index, the ninja's scores and deaths, the saved Target and TotalScore,
-	// and the white and red targets, which turn checkScore on. Returns the level end, started.
+	// The scene as its inspector fills it; the white and red targets turn checkScore on.
 	public static GameOverScript Build (int scene, int white, int red, int deaths, int target, float totalScore, params int[] targets) {
 		Application.LoadLevel (scene);
 		PlayerPrefs.SetInt ("Target", target);
@@ -21,8 +19,9 @@ public static class Level {
 		new GameObject ("ControlButtonsObject");
 		GameObject ninja = new GameObject ("NinjaPlayer") { tag = "Player" };
 		ninja.AddComponent<Collider2D> ();
-		ninja.AddComponent<Stage2NinjaMovementScript> ().totalWhiteScore = white;
-		ninja.GetComponent<Stage2NinjaMovementScript> ().totalRedScore = red;
+		Stage2NinjaMovementScript scores = ninja.AddComponent<Stage2NinjaMovementScript> ();
+		scores.totalWhiteScore = white;
+		scores.totalRedScore = red;
 		new GameObject ("MainEventLog").AddComponent<Stage2MainEventLog> ().deadCount = deaths;
 		new GameObject ("Shuriken") { tag = "Enemy" }.AddComponent<Collider2D> ();
 
@@ -43,13 +42,12 @@ public static class Level {
 		return end;
 	}
 
-	// What touches the trigger: the object of that name.
 	public static void Enter (GameOverScript end, string name) {
 		end.gameObject.SendMessage ("OnTriggerEnter2D", GameObject.Find (name).GetComponent<Collider2D> ());
 	}
 
 	static string Colour (Color c) {
-		return c.Equals (Color.yellow) ? "yellow" : c.Equals (Color.white) ? "white" : "as set in the scene";
+		return c.Equals (Color.yellow) ? "yellow" : c.Equals (Color.white) ? "white" : "unset";
 	}
 
 	static int Main (string[] args) {
@@ -61,7 +59,7 @@ public static class Level {
 		GameOverScript end = Build (n[0], n[1], n[2], n[3], n[4], float.Parse (args[5], CultureInfo.InvariantCulture), n.Skip (5).ToArray ());
 		Animator[] animators = new[] { "GameOverObject", "ScoreObject", "PauseObject", "LifeObject" }.Select (a => GameObject.Find (a).GetComponent<Animator> ()).ToArray ();
 		Time.Run (0.1f);
-		Console.WriteLine ("white score text: " + Colour (end.whiteText.color) + ", red score text: " + Colour (end.redText.color));
+		Console.WriteLine ("white text: " + Colour (end.whiteText.color) + ", red text: " + Colour (end.redText.color));
 		Enter (end, "Shuriken");
 		Enter (end, "NinjaPlayer");
 		Enter (end, "NinjaPlayer");
@@ -71,7 +69,7 @@ public static class Level {
 		foreach (Animator a in animators) {
 			Console.WriteLine (a.gameObject.name + " plays: " + (a.state ?? "nothing"));
 		}
-		Console.WriteLine ("saved Target: " + PlayerPrefs.GetInt ("Target") + ", TotalScore: " + PlayerPrefs.GetFloat ("TotalScore").ToString (CultureInfo.InvariantCulture));
+		Console.WriteLine ("saved Target: " + PlayerPrefs.GetInt ("Target") + ", TotalScore: " + PlayerPrefs.GetFloat ("TotalScore"));
 		Console.WriteLine ("leaderboard: " + string.Join (", ", Social.scores.Select (s => s.Key + " " + s.Value)));
 		Console.WriteLine ("achievements unlocked: " + string.Join (", ", Social.achievements.Keys));
 		return 0;

@@ -13,8 +13,8 @@ namespace UnityEngine {
 	}
 
 	public class GameObject : Object {
-		internal static List<GameObject> scene = new List<GameObject> ();
-		List<Component> components = new List<Component> ();
+		internal static List<GameObject> scene = new ();
+		List<Component> components = new ();
 		public string tag = "Untagged";
 		public Transform transform;
 		public bool activeSelf { get; private set; } = true;
@@ -52,16 +52,15 @@ namespace UnityEngine {
 	public class AudioClip : Object { }
 	public class AudioSource : Behaviour {
 		// There is no sound device: the clips played are kept in order.
-		public static List<AudioClip> played = new List<AudioClip> ();
+		public static List<AudioClip> played = new ();
 		public static void PlayClipAtPoint (AudioClip clip, Vector3 position) { played.Add (clip); }
 	}
 
-	public struct Vector3 { public float x, y, z; }
+	public struct Vector3 { }
 	public struct Color {
 		public float r, g, b, a;
-		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white { get { return new Color (1, 1, 1, 1); } }
-		public static Color yellow { get { return new Color (1, 0.92f, 0.016f, 1); } }
+		public static Color white { get { return new Color { r = 1, g = 1, b = 1, a = 1 }; } }
+		public static Color yellow { get { return new Color { r = 1, g = 0.92f, b = 0.016f, a = 1 }; } }
 	}
 
 	public static class Application {
@@ -71,7 +70,7 @@ namespace UnityEngine {
 
 	public static class Time {
 		static int steps;
-		internal static List<(float at, MonoBehaviour target, string methodName)> invokes = new List<(float, MonoBehaviour, string)> ();
+		internal static List<(float at, MonoBehaviour target, string methodName)> invokes = new ();
 		public static float time { get { return steps * 0.02f; } }
 		// Moves the clock on in fixed 0.02 s steps: FixedUpdate to each active object, then the invokes due by then.
 		public static void Run (float seconds) {
@@ -84,7 +83,7 @@ namespace UnityEngine {
 	}
 
 	public static class PlayerPrefs {
-		static Dictionary<string, object> prefs = new Dictionary<string, object> ();
+		static Dictionary<string, object> prefs = new ();
 		public static int GetInt (string key) { return prefs.GetValueOrDefault (key) is int i ? i : 0; }
 		public static float GetFloat (string key) { return prefs.GetValueOrDefault (key) is float f ? f : 0; }
 		public static void SetInt (string key, int value) { prefs[key] = value; }
@@ -92,8 +91,8 @@ namespace UnityEngine {
 	}
 
 	public static class Social {
-		public static Dictionary<string, long> scores = new Dictionary<string, long> ();
-		public static Dictionary<string, double> achievements = new Dictionary<string, double> ();
+		public static Dictionary<string, long> scores = new ();
+		public static Dictionary<string, double> achievements = new ();
 		public static void ReportScore (long score, string board, Action<bool> callback) { scores[board] = score; callback (true); }
 		public static void ReportProgress (string achievementID, double progress, Action<bool> callback) { achievements[achievementID] = progress; callback (true); }
 	}
