@@ -37,8 +37,8 @@ public class GameOverScript : MonoBehaviour {
 		pelraRixScript = GameObject.Find("GoogleLeaderboard").GetComponent<pelrarix>();
 		ninjaPlayer = GameObject.Find("NinjaPlayer").GetComponent<Stage2NinjaMovementScript>();
 		mainLog = GameObject.Find("MainEventLog").GetComponent<Stage2MainEventLog>();
-		// Kept as a reference because Find cannot locate PauseObject again once it is deactivated
-		// on level end.
+		// Kept as a reference because Find cannot locate PauseObject once it is deactivated, and it
+		// must be active on level end for its game-over animation to play.
 		pauseObject = GameObject.Find ("PauseObject");
 
 		wonText.font = wonFont;
@@ -70,7 +70,7 @@ public class GameOverScript : MonoBehaviour {
 		// cannot add score or advance Target twice.
 		if (other.gameObject.tag == "Player" && firstTime==true) {
 			
-			pauseObject.SetActive (false);
+			pauseObject.SetActive (true);
 			
 			gameCompleted = true;
 			

@@ -22,7 +22,7 @@ public class LevelEndTests {
 		Animator[] animators = new[] { "LifeObject", "ScoreObject", "PauseObject", "GameOverObject" }.Select (Anim).ToArray ();
 		Level.Enter (end, "NinjaPlayer");
 		Time.Run (2);
-		Assert.False (pause.activeSelf || controls.activeSelf);
+		Assert.True (pause.activeSelf && !controls.activeSelf);
 		Assert.Equal (new[] { "LifeAnimation", "ScoreGameOverAnimation", "PauseGameOverAnimation", "GameOverAnimation" }, animators.Select (a => a.state));
 		Assert.True (end.gameCompleted);
 		return AudioSource.played.Single ().name;

@@ -37,7 +37,7 @@ namespace UnityEngine {
 	public class Collider2D : Behaviour { }
 	public class Animator : Behaviour {
 		public string state;
-		public void Play (string stateName) { state = stateName; }
+		public void Play (string stateName) { if (gameObject.activeSelf) state = stateName; }
 	}
 
 	public class MonoBehaviour : Behaviour {
